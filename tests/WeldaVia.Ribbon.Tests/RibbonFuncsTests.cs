@@ -4,7 +4,6 @@ using Autodesk.Windows;
 using System;
 using System.IO;
 using System.Linq;
-using WeldaVia.Ribbon;
 using Xunit;
 
 namespace WeldaVia.Ribbon.Tests
