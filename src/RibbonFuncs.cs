@@ -24,12 +24,11 @@ namespace WeldaVia.Ribbon
     public static void ShowMess(string mess)
     {
       string LogLine = "NETlib Log: " + mess;
-      var Doc = Application.DocumentManager.MdiActiveDocument.Editor;
-      string NewLine = "\n";
+      var Ed = Application.DocumentManager.MdiActiveDocument.Editor;
       // The newline is written first so each log entry starts on its own command-line line. An
       // active document must be open.
-      Doc.WriteMessage(NewLine);
-      Doc.WriteMessage(LogLine);
+      Ed.WriteMessage("\n");
+      Ed.WriteMessage(LogLine);
     } //   public static void ShowMess(string Mess)
 
 
