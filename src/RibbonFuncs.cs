@@ -283,10 +283,7 @@ namespace WeldaVia.Ribbon
       return retVal;
     }
 
-    /// <summary>
-    /// The flag sets IsEnabled, not visibility.
-    /// </summary>
-    public static void SetRibbonEnabled(ulong iId, bool bVisible)
+    public static void SetRibbonEnabled(ulong iId, bool bEnabled)
     {
       var ribbonControl = GetRibbonControl();
       if (ribbonControl == null)
@@ -298,13 +295,13 @@ namespace WeldaVia.Ribbon
         return;
       try
       {
-        if (ribbonTab.IsEnabled != bVisible)
-          ribbonTab.IsEnabled = bVisible;
+        if (ribbonTab.IsEnabled != bEnabled)
+          ribbonTab.IsEnabled = bEnabled;
        }
       catch(Exception ex)
       {
         string sEnable = "aktiviert";
-        if (bVisible == false)
+        if (bEnabled == false)
           sEnable = "deaktiviert";
         ShowMess("zenmezoTools Ribbon " + sValue + ": konnte nicht " + sEnable + " werden.");
       }
