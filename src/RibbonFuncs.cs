@@ -74,11 +74,11 @@ namespace WeldaVia.Ribbon
         {
           if (!tab.IsVisible)
           {
-            var Title = tab.Name;
-            if (String.IsNullOrEmpty(Title))
-              Title = tab.Title;
-            if (!String.IsNullOrEmpty(Title))
-              aRibbons.Add(Title);
+            var sName = tab.Name;
+            if (String.IsNullOrEmpty(sName))
+              sName = tab.Title;
+            if (!String.IsNullOrEmpty(sName))
+              aRibbons.Add(sName);
           }
         }
       }
@@ -102,11 +102,11 @@ namespace WeldaVia.Ribbon
       {
         foreach (var tab in ribbonControl.Tabs)
         {
-          var Title = tab.Name;
-          if (String.IsNullOrEmpty(Title))
-            Title = tab.Title;
-          if (!String.IsNullOrEmpty(Title))
-            if (aRibbons.Contains(Title))
+          var sName = tab.Name;
+          if (String.IsNullOrEmpty(sName))
+            sName = tab.Title;
+          if (!String.IsNullOrEmpty(sName))
+            if (aRibbons.Contains(sName))
               if (tab.IsVisible)
                 tab.IsVisible = false;
         }
