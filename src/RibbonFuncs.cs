@@ -46,10 +46,7 @@ namespace WeldaVia.Ribbon
           if (ribbonPaletteSet == null)
             return null;
         }
-        var ribbonControl = ribbonPaletteSet.RibbonControl;
-        if (ribbonControl == null)
-          return null;
-        return ribbonControl;
+        return ribbonPaletteSet.RibbonControl;
       }
       catch(Exception ex)
       {
@@ -127,9 +124,8 @@ namespace WeldaVia.Ribbon
       var ribbonControl = GetRibbonControl();
       if (ribbonControl == null)
         return null;
-      RibbonTabCollection tabs = ribbonControl.Tabs;
       List<string> lTitle = new List<string>();
-      foreach (var tab in tabs)
+      foreach (var tab in ribbonControl.Tabs)
         lTitle.Add(tab.Title);
       return lTitle;
     }
